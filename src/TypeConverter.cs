@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using Il2CppInterop.Runtime;
 using Il2CppInterop.Runtime.InteropTypes;
 using Il2CppInterop.Runtime.InteropTypes.Arrays;
@@ -32,6 +33,25 @@ Il2CppSystem.Type.internal_from_handle(IL2CPP.il2cpp_class_get_type(Il2CppClassP
         public TypeConverter(IntPtr pointer) : base(pointer)
         {
 
+        }
+
+        /// <summary>
+        /// Makes a native delegate from the given managed method and wraps it.
+        /// </summary>
+        public TypeConverter(Delegate method) : this(DelegateSupport.ConvertDelegate<TypeConverter<TSource, TDestination>>(method).Pointer)
+        {
+        }
+
+        /// <summary>
+        /// Calls the native delegate, passing the source by reference.
+        /// </summary>
+        public TDestination Invoke(ref TSource value)
+        {
+            IntPtr* args = stackalloc IntPtr[] { GCHandle.ToIntPtr(GCHandle.Alloc(value)) };
+            IntPtr exc = default;
+            IntPtr result = IL2CPP.il2cpp_runtime_invoke(NativeMethodInfoPtr_Invoke_Public_Virtual_New_TDestination_byref_TSource_0, Pointer, (void**)args, ref exc);
+            value = IL2CPP.PointerToValueGeneric<TSource>(args[0], false, true);
+            return IL2CPP.PointerToValueGeneric<TDestination>(result, false, true);
         }
     }
 }
